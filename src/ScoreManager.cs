@@ -42,6 +42,7 @@ public class ScoreManager : MonoBehaviour
 				if (currentScore > bestScore)
 				{
 					BestScore = currentScore;
+					PlayerPrefs.SetInt("ZenModeBestScore", bestScore);
 				}
 			}
 		}
