@@ -30,6 +30,7 @@ public class Level
 	{
 		GameObject go = new GameObject(name);
 		go.transform.parent = parent.transform;
+		go.transform.localPosition = Vector3.zero;
 		return go;
 	}
 
