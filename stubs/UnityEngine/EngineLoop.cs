@@ -106,7 +106,7 @@ namespace UnityEngine
 				{
 					foreach (Component c in go.components)
 					{
-						if (c is MonoBehaviour && ((MonoBehaviour)c).enabled && c.IsAlive)
+						if (c is MonoBehaviour && ((MonoBehaviour)c).enabled)
 						{
 							scripts.Add((MonoBehaviour)c);
 						}
