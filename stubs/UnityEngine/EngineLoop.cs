@@ -99,21 +99,32 @@ namespace UnityEngine
 
 		static List<MonoBehaviour> Scripts()
 		{
-			List<MonoBehaviour> scripts = new List<MonoBehaviour>();
+			return Live<MonoBehaviour>(script => script.enabled);
+		}
+
+		internal static List<Collider> Colliders()
+		{
+			return Live<Collider>(collider => collider.enabled);
+		}
+
+		// The enabled components of one kind on active scene objects.
+		static List<T> Live<T>(Predicate<T> enabled) where T : Component
+		{
+			List<T> found = new List<T>();
 			foreach (GameObject go in objects.ToArray())
 			{
 				if (go.Live)
 				{
 					foreach (Component c in go.components)
 					{
-						if (c is MonoBehaviour && ((MonoBehaviour)c).enabled)
+						if (c is T && enabled((T)c))
 						{
-							scripts.Add((MonoBehaviour)c);
+							found.Add((T)c);
 						}
 					}
 				}
 			}
-			return scripts;
+			return found;
 		}
 
 		static void Broadcast(string message)
@@ -274,25 +285,6 @@ namespace UnityEngine
 					Send((MonoBehaviour)c, "OnTriggerEnter", other);
 				}
 			}
-		}
-
-		internal static List<Collider> Colliders()
-		{
-			List<Collider> found = new List<Collider>();
-			foreach (GameObject go in objects)
-			{
-				if (go.Live)
-				{
-					foreach (Component c in go.components)
-					{
-						if (c is Collider && ((Collider)c).enabled)
-						{
-							found.Add((Collider)c);
-						}
-					}
-				}
-			}
-			return found;
 		}
 
 		static bool Overlap(Collider a, Collider b)
