@@ -258,10 +258,10 @@ public class WeaponThrowerScript : MonoBehaviour
 		}else{
 			//In zen mode, generate a new weapon delay the throw, and notify zen manager.  (No more weapons == endless play).
 			currentWeapon = UnityEngine.Random.Range(0, weaponQueue.Length);
-			zenModeManager.OnThrowWeapon();
 			
 			currentObject = (GameObject)Instantiate(weaponQueue[currentWeapon], throwPosition, Quaternion.identity);
 			StartCoroutine("ThrowDelayCoroutine");
+			zenModeManager.OnThrowWeapon();
 		}
 	}
 

@@ -56,6 +56,8 @@ public class ZenModeManager : MonoBehaviour
 
 	IEnumerator WindChangingCoroutine()
 	{
+		//Stop the throw delay from allowing a throw before the wind has changed
+		weaponThrower.StopCoroutine("ThrowDelayCoroutine");
 		weaponThrower.CanThrow = false;
 
 		windChangeSprite.enabled = true;

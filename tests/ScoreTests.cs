@@ -95,10 +95,11 @@ public class ScoreTests : Scene
 		Throw();
 		Level.Run(1);
 		Throw();
-		// the second throw changed the wind: the sign shows for windChangeDelay (2 s), then hides
-		Level.Run(1.5f);
+		// the second throw changed the wind: the sign shows for windChangeDelay (2 s) and no swipe throws, then it hides
+		Level.Run(1);
+		Throw();
 		Assert.True(sprite.enabled);
-		Level.Run(0.6f);
+		Level.Run(0.9f);
 		Assert.False(sprite.enabled);
 		Throw();
 		// endless: 3 weapons thrown, a fourth loaded; picked at random, each kind comes up more than once

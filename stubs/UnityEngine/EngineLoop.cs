@@ -12,6 +12,7 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
+		internal string methodName;
 		internal bool finished;
 		internal Coroutine waiter;
 		internal Coroutine waitingOn;
@@ -228,9 +229,9 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner)
+		internal static void StopCoroutines(MonoBehaviour owner, string methodName = null)
 		{
-			foreach (Coroutine c in coroutines.FindAll(c => c.owner == owner))
+			foreach (Coroutine c in coroutines.FindAll(c => c.owner == owner && (methodName == null || c.methodName == methodName)))
 			{
 				c.finished = true;
 				coroutines.Remove(c);

@@ -297,7 +297,14 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string methodName)
 		{
-			return StartCoroutine((IEnumerator)EngineLoop.Send(this, methodName));
+			Coroutine c = StartCoroutine((IEnumerator)EngineLoop.Send(this, methodName));
+			c.methodName = methodName;
+			return c;
+		}
+
+		public void StopCoroutine(string methodName)
+		{
+			EngineLoop.StopCoroutines(this, methodName);
 		}
 
 		public void StopAllCoroutines()
