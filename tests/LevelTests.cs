@@ -8,7 +8,7 @@ public class LevelTests : Scene
 	{
 		Level level = Level.Build(3, 300);
 		Frames(2);
-		Level.Swipe(new Vector3(240, 100, 0), new Vector3(240, 400, 0));
+		Throw();
 		Level.Run(2);
 		Assert.Equal("Score:100/300", level.scoreLabel.text);
 		Assert.False(level.weaponIcons[0].enabled);

@@ -3,11 +3,6 @@ using Xunit;
 
 public class ScoreTests : Scene
 {
-	static void Throw()
-	{
-		Level.Swipe(new Vector3(240, 100, 0), new Vector3(240, 400, 0));
-	}
-
 	static UILabel Label(string tag)
 	{
 		GameObject go = new GameObject(tag);

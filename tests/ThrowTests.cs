@@ -16,12 +16,6 @@ public class ThrowTests : Scene
 		return GameObject.FindGameObjectsWithTag("Weapon")[i].GetComponent<WeaponScript>();
 	}
 
-	// 300 px up in 0.2 s: flick speed 1500 / 200 = 7.5 of 0.8..15, a ratio of 0.4718.
-	static void Up()
-	{
-		Level.Swipe(new Vector3(240, 100, 0), new Vector3(240, 400, 0));
-	}
-
 	WeaponScript Fly(float dx)
 	{
 		level.strawTarget.gameObject.active = false;
@@ -43,12 +37,12 @@ public class ThrowTests : Scene
 		// The first weapon is a star, the next ones kunais.
 		Frames(1);
 		level.weaponPrefab.GetComponent<WeaponScript>().physicsType = 1;
-		Up();
+		Throw();
 		// Star: z = lerp(45, 71) / 2, y = lerp(6, 35) / 2 less a frame of gravity 500 / 40.
 		Assert.Equal(28.634f, Weapon(0).Force.z, 2);
 		Assert.Equal(9.4249f, Weapon(0).Force.y, 2);
 		// Within the 0.5 s throw delay: ignored.
-		Up();
+		Throw();
 		Assert.True(level.weaponIcons[1].enabled);
 		UISlider bar = GameObject.FindGameObjectWithTag("PowerBar").GetComponent<UISlider>();
 		// 7 frames into the 0.3 s rise to 7.5 / 15.
@@ -56,7 +50,7 @@ public class ThrowTests : Scene
 		// Down again in 0.3 s (it stops one step, 0.5 / 9, short of 0).
 		Frames(15);
 		Assert.True(bar.sliderValue < 0.1f);
-		Up();
+		Throw();
 		// Kunai: z = lerp(36, 58) / 2, y = lerp(4, 47) / 2 less gravity.
 		Assert.Equal(23.190f, Weapon(1).Force.z, 2);
 		Assert.Equal(11.7277f, Weapon(1).Force.y, 2);
@@ -88,7 +82,7 @@ public class ThrowTests : Scene
 	public void SplittingWeaponThrowsTwoMore()
 	{
 		level.weaponPrefab.GetComponent<WeaponScript>().splits = true;
-		Up();
+		Throw();
 		// Thrown, two twins, next; the twins turned 3.538655 rad either way: x = sin(3.538655) * 28.634.
 		Assert.Equal(4, GameObject.FindGameObjectsWithTag("Weapon").Length);
 		Assert.Equal(-11.073f, Weapon(1).Force.x, 2);
@@ -157,7 +151,7 @@ public class ThrowTests : Scene
 		// The first star sticks, the next ones not.
 		Frames(1);
 		level.weaponPrefab.GetComponent<WeaponScript>().shouldStick = false;
-		Up();
+		Throw();
 		WeaponScript s = Weapon(0);
 		// Target (z 19..21) met on frame 20.
 		Frames(25);
@@ -165,7 +159,7 @@ public class ThrowTests : Scene
 		Assert.Equal(Vector3.zero, s.Force);
 		Assert.False(s.GetComponent<TrailRenderer>().enabled);
 		Assert.False(s.shadow);
-		Up();
+		Throw();
 		WeaponScript w = Weapon(1);
 		Frames(25);
 		// Glances off, a 0.5 s fade.
