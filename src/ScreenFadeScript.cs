@@ -1,7 +1,8 @@
 using UnityEngine;
 using System.Collections;
 
-//Fades the full-screen white widget on this object in and out
+//Fades the full-screen white widget on this object in and out. The fades run as this object's
+//coroutines, so they go on when the object that asked for them is switched off
 public class ScreenFadeScript : MonoBehaviour
 {
 	public float fadeTime = 0.5f;
@@ -9,13 +10,13 @@ public class ScreenFadeScript : MonoBehaviour
 	//To white
 	public IEnumerator FadeOut()
 	{
-		return FadeCoroutine(0f, 1f);
+		yield return StartCoroutine(FadeCoroutine(0f, 1f));
 	}
 
 	//Back to clear
 	public IEnumerator FadeIn()
 	{
-		return FadeCoroutine(1f, 0f);
+		yield return StartCoroutine(FadeCoroutine(1f, 0f));
 	}
 
 	IEnumerator FadeCoroutine(float from, float to)

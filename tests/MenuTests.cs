@@ -139,6 +139,8 @@ public class MenuTests : Scene
 		Frames(8);
 		Assert.False(a.gameObject.active);
 		button.fadesToWhite = true;
+		// the button lies inside the panel that it switches off
+		button.transform.parent = b.transform;
 		button.disableTargets = button.enableTargets;
 		button.enableTargets = new[] {a.gameObject};
 		Level.Swipe(Mid, Mid);
