@@ -69,7 +69,7 @@ public class AnimatedSprite : MonoBehaviour
 	public void StopAnimation() 
 	{
 		isAnimating = false;
-		CurrentFrame = 0;
+		CurrentFrame = startingFrame;
 	}
 	
 	// Update is called once per frame

@@ -48,8 +48,7 @@ public class BasicBreakableScript : AbstractTargetScript
 
 		if (hitSound)
 		{
-			audio.clip = hitSound;
-			audio.Play();
+			AudioSource.PlayClipAtPoint(hitSound, Vector3.zero);
 		}
 
 		Destroy(gameObject);

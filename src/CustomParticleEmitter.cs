@@ -33,9 +33,9 @@ public class CustomParticleEmitter : MonoBehaviour
 			particle.transform.localScale = particleScale;
 			particle.renderer.material = particleMaterial;
 			particle.renderer.material.color = Color.gray;
-			// Random.Range with ints excludes the max, so frames 4 picks a divisor 1 through 4.
-			// That gives offsets 1, 0.5, 0.333 or 0.25.
-			particle.renderer.material.mainTextureOffset = new Vector2(1f / Random.Range(1, (int)textureFrames.x + 1), 1f / Random.Range(1, (int)textureFrames.y + 1));
+			// Random.Range with ints excludes the max, so frames 4 picks a cell 0 through 3. Times
+			// the material's cell size of 0.25 that gives offsets 0, 0.25, 0.5 or 0.75.
+			particle.renderer.material.mainTextureOffset = new Vector2(Random.Range(0, (int)textureFrames.x) * particle.renderer.material.mainTextureScale.x, Random.Range(0, (int)textureFrames.y) * particle.renderer.material.mainTextureScale.y);
 			particleScript.Velocity = new Vector3(Random.Range(randomVelocityMin.x, randomVelocityMax.x), Random.Range(randomVelocityMin.y, randomVelocityMax.y), Random.Range(randomVelocityMin.z, randomVelocityMax.z));
 			particleScript.Rotation = Random.Range(randomRotationMin, randomRotationMax);
 			particleScript.Bounce = bounce;

@@ -3,6 +3,8 @@ using System.Collections;
 
 public class NinjaCutoutScript : AbstractTargetScript
 {
+	bool isRecoiling;
+
 	public override bool OnHit(Vector3 hitPoint)
 	{
 		CustomParticleEmitter emitter = GetComponentInChildren<CustomParticleEmitter>();
@@ -16,7 +18,7 @@ public class NinjaCutoutScript : AbstractTargetScript
 		}
 
 		//Slight recoil when hit
-		else
+		else if (!isRecoiling)
 		{
 			StartCoroutine(HitRecoilCoroutine());
 		}
@@ -28,9 +30,11 @@ public class NinjaCutoutScript : AbstractTargetScript
 
 	IEnumerator HitRecoilCoroutine()
 	{
+		isRecoiling = true;
 		Vector3 startingScale = transform.localScale;
 		transform.localScale = startingScale * 0.9f;
 		yield return new WaitForSeconds(0.1f);
 		transform.localScale = startingScale;
+		isRecoiling = false;
 	}
 }

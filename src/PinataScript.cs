@@ -13,6 +13,8 @@ public class PinataScript : AbstractTargetScript {
 	public int maxRotations = 6; //must be an even number
 	private int wiggleIteration;
 	private int currentRotation;
+	private bool isWiggling;
+	private bool isRotating;
 	private bool isSwaying = true;
 	#endregion
 
@@ -27,10 +29,10 @@ public class PinataScript : AbstractTargetScript {
 		if (!isGroundHit) hitEmitter.Emit();
 		else foreach (CustomParticleEmitter emitter in breakEmitters) emitter.Emit();
 		
-		if (wiggleIteration == 0) StartCoroutine(WiggleCoroutine());
+		if (!isWiggling) StartCoroutine(WiggleCoroutine());
 		else wiggleIteration = 0; //interrupt the wiggling and start from the beginning
 		
-		if (currentRotation == 0) StartCoroutine(RotateCoroutine());
+		if (!isRotating) StartCoroutine(RotateCoroutine());
 		else currentRotation = 0; //interrupt the Rotation and start from the beginning
 		
 		return isGroundHit;
@@ -47,6 +49,7 @@ public class PinataScript : AbstractTargetScript {
 		Transform pivot = transform.parent;
 		Vector3 tempScale = pivot.localScale;
 		
+		isRotating = true;
 		isSwaying = false;
 		
 		while (currentRotation < maxRotations)
@@ -79,6 +82,7 @@ public class PinataScript : AbstractTargetScript {
 		
 		isSwaying = true;
 		currentRotation = 0;
+		isRotating = false;
 	}
 
 	private IEnumerator SwayCoroutine() {
@@ -112,6 +116,7 @@ public class PinataScript : AbstractTargetScript {
 		float t = 0.0f;
 		float wiggleTime = 0.15f;
 		Transform pivot = transform;
+		isWiggling = true;
 		
 		while (wiggleIteration < maxWiggles)
 		{
@@ -131,6 +136,7 @@ public class PinataScript : AbstractTargetScript {
 		}
 		
 		wiggleIteration = 0;
+		isWiggling = false;
 	}
 	#endregion
 

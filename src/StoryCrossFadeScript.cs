@@ -13,8 +13,8 @@ public class StoryCrossFadeScript : MonoBehaviour
 
 	void Start ()
 	{
-		StartCoroutine(CrossFadeCoroutine());
 		currentWaitTime = waitTimes[currentImage];
+		StartCoroutine(CrossFadeCoroutine());
 		GameObject.FindGameObjectWithTag("LevelSelectBookmark").GetComponent<LevelSelectBookmarkScript>().HasSeenStory = true;
 	}
 
@@ -72,6 +72,8 @@ public class StoryCrossFadeScript : MonoBehaviour
 
 	IEnumerator StartLevelSelectCoroutine()
 	{
+		//No more taps to skip while the switch is under way
+		enabled = false;
 		ScreenFadeScript fader = GameObject.FindGameObjectWithTag("FadeScreen").GetComponent<ScreenFadeScript>();
 		yield return StartCoroutine(fader.FadeOut());
 		StartCoroutine(fader.FadeIn());
@@ -84,5 +86,7 @@ public class StoryCrossFadeScript : MonoBehaviour
 		{
 			obj.SetActiveRecursively(false);
 		}
+		//A tap skips again should the story be shown once more
+		enabled = true;
 	}
 }

@@ -12,6 +12,8 @@ public class StrawManScript : AbstractTargetScript
 	public int maxRotations = 6; //must be an even number
 	private int wiggleIteration;
 	private int currentRotation;
+	private bool isWiggling;
+	private bool isRotating;
 	private bool isSwaying = true;
 	#endregion
 	
@@ -24,10 +26,10 @@ public class StrawManScript : AbstractTargetScript
 	{
 		GetComponentInChildren<CustomParticleEmitter>().Emit();
 		
-		if (wiggleIteration == 0) StartCoroutine(WiggleCoroutine());
+		if (!isWiggling) StartCoroutine(WiggleCoroutine());
 		else wiggleIteration = 0; //interrupt the wiggling and start from the beginning
 		
-		if (currentRotation == 0) StartCoroutine(RotateCoroutine());
+		if (!isRotating) StartCoroutine(RotateCoroutine());
 		else currentRotation = 0; //interrupt the Rotation and start from the beginning
 		
 		return base.OnHit (hitPoint);
@@ -44,6 +46,7 @@ public class StrawManScript : AbstractTargetScript
 		Transform pivot = transform.parent;
 		Vector3 tempScale = pivot.localScale;
 		
+		isRotating = true;
 		isSwaying = false;
 		
 		while (currentRotation < maxRotations)
@@ -76,6 +79,7 @@ public class StrawManScript : AbstractTargetScript
 		
 		isSwaying = true;
 		currentRotation = 0;
+		isRotating = false;
 	}
 	
 	private IEnumerator SwayCoroutine() {
@@ -109,6 +113,7 @@ public class StrawManScript : AbstractTargetScript
 		float t = 0.0f;
 		float wiggleTime = 0.15f;
 		Transform pivot = transform;
+		isWiggling = true;
 		
 		while (wiggleIteration < maxWiggles)
 		{
@@ -128,6 +133,7 @@ public class StrawManScript : AbstractTargetScript
 		}
 		
 		wiggleIteration = 0;
+		isWiggling = false;
 	}
 	#endregion
 }

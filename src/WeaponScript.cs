@@ -118,7 +118,7 @@ public class WeaponScript : MonoBehaviour
 				shadowPos.y = groundPlane;
 				shadow.transform.position = shadowPos;
 				shadow.transform.rotation = Quaternion.Euler(90, 0, 0);
-				shadow.transform.localScale = startingShadowScale * (-(transform.position.y + groundPlane)/shadowHeight + 1);
+				shadow.transform.localScale = startingShadowScale * (-(transform.position.y - groundPlane)/shadowHeight + 1);
 			}
 			
 		}

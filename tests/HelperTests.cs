@@ -146,6 +146,9 @@ public class HelperTests : Scene
 		Frames(60);
 		Assert.Equal(39, s.CurrentFrame);
 		Assert.False(s.isAnimating);
+		// Back to the range's first cell.
+		s.StopAnimation();
+		Assert.Equal(24, s.CurrentFrame);
 	}
 
 	[Fact]

@@ -136,6 +136,9 @@ public class TargetTests : Scene
 		emitter.numberOfParticles = 6;
 		emitter.gravity = 0;
 		emitter.timeBeforeFade = 3;
+		// 4 x 4 cells
+		emitter.textureFrames = new Vector2(4, 4);
+		emitter.particleMaterial.mainTextureScale = new Vector2(0.25f, 0.25f);
 		// A spot clear of the ground and the targets.
 		Vector3 origin = emitter.transform.position = new Vector3(0, 5, 0);
 		TextWriter stderr = Console.Error;
@@ -152,6 +155,10 @@ public class TargetTests : Scene
 			// Velocity in (-2, 2, -2)..(2, 5, 2).
 			Vector3 v = (p.transform.position - origin) * 30;
 			Assert.True(Mathf.Abs(v.x) <= 2 && v.y >= 2 && v.y <= 5 && Mathf.Abs(v.z) <= 2);
+			// On whole cells
+			Vector2 cell = p.renderer.material.mainTextureOffset;
+			Assert.Equal(0f, cell.x * 4 % 1);
+			Assert.Equal(0f, cell.y * 4 % 1);
 		}
 	}
 
