@@ -14,7 +14,6 @@ public class PinataScript : AbstractTargetScript {
 	private int wiggleIteration;
 	private int currentRotation;
 	private bool isWiggling;
-	private bool isRotating;
 	private bool isSwaying = true;
 	#endregion
 
@@ -32,7 +31,7 @@ public class PinataScript : AbstractTargetScript {
 		if (!isWiggling) StartCoroutine(WiggleCoroutine());
 		else wiggleIteration = 0; //interrupt the wiggling and start from the beginning
 		
-		if (!isRotating) StartCoroutine(RotateCoroutine());
+		if (isSwaying) StartCoroutine(RotateCoroutine());
 		else currentRotation = 0; //interrupt the Rotation and start from the beginning
 		
 		return isGroundHit;
@@ -49,7 +48,6 @@ public class PinataScript : AbstractTargetScript {
 		Transform pivot = transform.parent;
 		Vector3 tempScale = pivot.localScale;
 		
-		isRotating = true;
 		isSwaying = false;
 		
 		while (currentRotation < maxRotations)
@@ -82,7 +80,6 @@ public class PinataScript : AbstractTargetScript {
 		
 		isSwaying = true;
 		currentRotation = 0;
-		isRotating = false;
 	}
 
 	private IEnumerator SwayCoroutine() {

@@ -13,7 +13,6 @@ public class StrawManScript : AbstractTargetScript
 	private int wiggleIteration;
 	private int currentRotation;
 	private bool isWiggling;
-	private bool isRotating;
 	private bool isSwaying = true;
 	#endregion
 	
@@ -29,7 +28,7 @@ public class StrawManScript : AbstractTargetScript
 		if (!isWiggling) StartCoroutine(WiggleCoroutine());
 		else wiggleIteration = 0; //interrupt the wiggling and start from the beginning
 		
-		if (!isRotating) StartCoroutine(RotateCoroutine());
+		if (isSwaying) StartCoroutine(RotateCoroutine());
 		else currentRotation = 0; //interrupt the Rotation and start from the beginning
 		
 		return base.OnHit (hitPoint);
@@ -46,7 +45,6 @@ public class StrawManScript : AbstractTargetScript
 		Transform pivot = transform.parent;
 		Vector3 tempScale = pivot.localScale;
 		
-		isRotating = true;
 		isSwaying = false;
 		
 		while (currentRotation < maxRotations)
@@ -79,7 +77,6 @@ public class StrawManScript : AbstractTargetScript
 		
 		isSwaying = true;
 		currentRotation = 0;
-		isRotating = false;
 	}
 	
 	private IEnumerator SwayCoroutine() {
