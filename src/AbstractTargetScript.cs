@@ -69,12 +69,12 @@ public abstract class AbstractTargetScript : MonoBehaviour
 		else if (scoreScalesWithAccuracy)
 		{
 
-			float radiusSq = (transform.localScale.x / 2);
+			float radius = (transform.localScale.x / 2);
 
 			float distFromCenter = Vector3.Distance(transform.position, hitPoint);
 
 			//1 is the center, 0 is on the edge
-			float accuracyRatio = 1 - distFromCenter / radiusSq;
+			float accuracyRatio = 1 - distFromCenter / radius;
 
 			Debug.Log("Accuracy: " + accuracyRatio);
 
