@@ -30,7 +30,7 @@ public class HelperObstacleScript : AnimatedSprite
 		if(!isMentor)
 		{
 			// A missing key reads as 0, so the male helper is the default.
-			isMale = PlayerPrefs.GetInt("Helper", 0) == 0 ? true : false;
+			isMale = PlayerPrefs.GetInt("Helper", 0) == 0;
 			if(isMale)
 			{
 				renderer.material = maleHelperMaterial;
@@ -63,7 +63,7 @@ public class HelperObstacleScript : AnimatedSprite
 
 	public void OnHit ()
 	{
-		int tempStartingFrame = startingFrame;
+		int idleStartingFrame = startingFrame;
 		// Moves the range to start at 40 while keeping its length. An idle range 24..40 becomes
 		// 40..56.
 		numberOfFrames = numberOfFrames - startingFrame + 40;
@@ -74,7 +74,7 @@ public class HelperObstacleScript : AnimatedSprite
 			waitingOnAnimation = true;
 			// Only the first pending hit schedules a restore. Later hits just restart the flinch
 			// range.
-			StartCoroutine(ResetToIdleAfterAnimation(tempStartingFrame, 0f));
+			StartCoroutine(ResetToIdleAfterAnimation(idleStartingFrame, 0f));
 		}
 		if(objectOnHead)
 		{
@@ -105,7 +105,7 @@ public class HelperObstacleScript : AnimatedSprite
 
 	public void OnHitHeadItem()
 	{
-		int tempStartingFrame = 24;
+		int idleStartingFrame = 24;
 		// Cancels any pending restore so that this one, back to frame 24 after a second, is the
 		// only one.
 		StopAllCoroutines();
@@ -113,7 +113,7 @@ public class HelperObstacleScript : AnimatedSprite
 		startingFrame = 56;
 		CurrentFrame = 56;
 		waitingOnAnimation = true;
-		StartCoroutine(ResetToIdleAfterAnimation(tempStartingFrame, 1f));
+		StartCoroutine(ResetToIdleAfterAnimation(idleStartingFrame, 1f));
 		if(isMentor)
 			audio.clip = mentorCelebrateSound;
 		else
@@ -121,7 +121,7 @@ public class HelperObstacleScript : AnimatedSprite
 		audio.Play();
 	}
 
-	IEnumerator ResetToIdleAfterAnimation(int tempStartingFrame, float delay)
+	IEnumerator ResetToIdleAfterAnimation(int idleStartingFrame, float delay)
 	{
 		// Turning looping off makes AnimatedSprite stop on the range's last frame. This loop then
 		// waits for that stop.
@@ -134,9 +134,9 @@ public class HelperObstacleScript : AnimatedSprite
 
 		// Uses the same length-preserving shift as the event handlers, then loops the restored
 		// range.
-		numberOfFrames = numberOfFrames - startingFrame + tempStartingFrame;
-		startingFrame = tempStartingFrame;
-		CurrentFrame = tempStartingFrame;
+		numberOfFrames = numberOfFrames - startingFrame + idleStartingFrame;
+		startingFrame = idleStartingFrame;
+		CurrentFrame = idleStartingFrame;
 		looping = true;
 		isAnimating = true;
 		waitingOnAnimation = false;
