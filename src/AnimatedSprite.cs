@@ -32,7 +32,7 @@ public class AnimatedSprite : MonoBehaviour
 			Vector2 tempOffset;
 			int x = (currentFrame + 1 ) % framesPerRow;
 			tempOffset.x = 0;
-			startingYCoordinate = -frameHeight * Mathf.FloorToInt((float)(((currentFrame + 1) % numberOfFrames) / framesPerRow));			
+			startingYCoordinate = -frameHeight * Mathf.FloorToInt(((currentFrame + 1) % numberOfFrames) / framesPerRow);			
 			tempOffset.y = (startingYCoordinate)/(float)animationMaterial.mainTexture.height;
 			animationMaterial.mainTextureOffset = tempOffset;
 			tempOffset.x = x * animationMaterial.mainTextureScale.x;
@@ -56,7 +56,7 @@ public class AnimatedSprite : MonoBehaviour
 		numberOfFrames += startingFrame;
 		Vector2 tempOffset;
 		tempOffset.x = 0;
-		startingYCoordinate = -frameHeight * Mathf.FloorToInt((float)(((currentFrame + 1) % numberOfFrames) / framesPerRow));			
+		startingYCoordinate = -frameHeight * Mathf.FloorToInt(((currentFrame + 1) % numberOfFrames) / framesPerRow);			
 		tempOffset.y = (startingYCoordinate)/(float)animationMaterial.mainTexture.height;
 		animationMaterial.mainTextureOffset = tempOffset;
 	}
@@ -77,7 +77,7 @@ public class AnimatedSprite : MonoBehaviour
 	{
 		// Time only accumulates on updates that don't advance. An advance therefore happens on the
 		// first update after the 1/30 s interval has been exceeded.
-		float timeBeforeNextFrame = (1f / (float)framesPerSecond);
+		float timeBeforeNextFrame = (1f / framesPerSecond);
 		if(isAnimating)
 		{
 			if(timeSincePreviousFrame > timeBeforeNextFrame)
@@ -96,7 +96,7 @@ public class AnimatedSprite : MonoBehaviour
 				if(x == 0)
 				{
 					tempOffset.x = 0;
-					startingYCoordinate = -frameHeight * Mathf.FloorToInt((float)(((currentFrame + 1) % numberOfFrames) / framesPerRow));			
+					startingYCoordinate = -frameHeight * Mathf.FloorToInt(((currentFrame + 1) % numberOfFrames) / framesPerRow);			
 					tempOffset.y = (startingYCoordinate)/(float)animationMaterial.mainTexture.height;
 					animationMaterial.mainTextureOffset = tempOffset;
 				}
