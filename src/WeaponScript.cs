@@ -167,7 +167,7 @@ public class WeaponScript : MonoBehaviour
 			//Fade away!
 			if (!hasCollided)
 			{
-				GetComponentInChildren<Collider>().collider.enabled = false;
+				GetComponentInChildren<Collider>().enabled = false;
 				StartCoroutine(FadeAwayCoroutine(0.5f));
 				hasCollided = true;
 			}
@@ -178,9 +178,7 @@ public class WeaponScript : MonoBehaviour
 		
 		if(tag == "SideWall")
 		{
-			Vector3 forceMod = force;
-			forceMod.x *= -1;
-			force = forceMod;
+			force.x *= -1;
 			
 			hitEffect.Emit(1);
 			PlayWeaponSound(hitWallSound);
@@ -232,9 +230,7 @@ public class WeaponScript : MonoBehaviour
 					}
 					else
 					{
-						Vector3 modForce = force;
-						modForce.z *= -0.2f;
-						force = modForce;
+						force.z *= -0.2f;
 						hitEffect.Emit(1);
 						StartCoroutine(FadeAwayCoroutine(0.5f));
 					}
@@ -248,9 +244,7 @@ public class WeaponScript : MonoBehaviour
 		
 		if (tag == "Helper")
 		{
-			Vector3 modForce = force;
-			modForce.z *= -0.2f;
-			force = modForce;
+			force.z *= -0.2f;
 			GetComponentInChildren<Collider>().enabled = false;
 			hitEffect.Emit(1);
 			StartCoroutine(FadeAwayCoroutine(0.5f));
