@@ -46,11 +46,11 @@ public class MannequinScript : AbstractTargetScript
 	//hitPoint doesn't matter for reflected spear
 	void OnTriggerEnter(Collider collider)
 	{
-		string t = collider.tag;
+		string tag = collider.tag;
 		
-		Debug.Log("Hit " + t);
+		Debug.Log("Hit " + tag);
 
-		if (t == "Target")
+		if (tag == "Target")
 		{
 			AbstractTargetScript ts = collider.GetComponent<AbstractTargetScript>();
 			
