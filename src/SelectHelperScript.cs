@@ -58,7 +58,7 @@ public class SelectHelperScript : AnimatedSprite
 	IEnumerator FadeOutCoroutine()
 	{
 		yield return new WaitForSeconds(1.5f);
-		ScreenFadeScript fader = GameObject.FindGameObjectWithTag("FadeScreen").GetComponent("ScreenFadeScript") as ScreenFadeScript;
+		ScreenFadeScript fader = GameObject.FindGameObjectWithTag("FadeScreen").GetComponent<ScreenFadeScript>();
 		// Waits for the fade-out to finish, then starts the fade-in without waiting. The object
 		// swap happens while the screen is dark.
 		yield return StartCoroutine(fader.FadeOut());

@@ -166,11 +166,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(string type)
-		{
-			return components.Find(c => c.GetType().Name == type);
-		}
-
 		public T GetComponentInChildren<T>() where T : Component
 		{
 			T[] found = GetComponentsInChildren<T>();
@@ -255,11 +250,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component
 		{
 			return owner.GetComponent<T>();
-		}
-
-		public Component GetComponent(string type)
-		{
-			return owner.GetComponent(type);
 		}
 
 		public T GetComponentInChildren<T>() where T : Component
