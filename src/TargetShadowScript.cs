@@ -9,8 +9,8 @@ public class TargetShadowScript : MonoBehaviour
 	{
 		if (parent)
 		{
-			targetPos.x = parent.transform.position.x;
-			targetPos.z = parent.transform.position.z;
+			targetPos.x = parent.position.x;
+			targetPos.z = parent.position.z;
 			transform.position = targetPos;
 		}
 		else Destroy(gameObject);
